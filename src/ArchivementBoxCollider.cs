@@ -19,9 +19,8 @@ public class ArchivementBoxCollider : MonoBehaviour
     /// </summary>
     public void Complete(int archivementNumber)
     {
-        // Reads with GetFloat a key stored with SetInt; the comparison decides whether the panel
-        // shows.
-        if (PlayerPrefs.GetFloat($"archivement[{archivementNumber}]") != 1)
+        // Read with GetInt, the type it is stored with, so the panel shows the first time only.
+        if (PlayerPrefs.GetInt($"archivement[{archivementNumber}]") != 1)
         {
             PlayerPrefs.SetInt($"archivement[{archivementNumber}]", 1);
             achievementPanelManager.ShowPanel();

@@ -16,23 +16,15 @@ public class Final : MonoBehaviour
 {
     private Animator CrossFade;
     static long milliseconds;
-    static System.Timers.Timer cronometro;
+    static System.Diagnostics.Stopwatch cronometro;
 
     void Start()
     {
         CrossFade = GameObject.FindGameObjectWithTag("CrossFade").GetComponent<Animator>();
-        // A 1 ms System.Timers interval runs on pool threads at timer resolution, so the count can
-        // drift from real time.
-        cronometro = new System.Timers.Timer(1);
-        cronometro.Elapsed += OnTimedEvent;
-        cronometro.Enabled = true;
+        // Measures the real time spent in the level.
+        cronometro = System.Diagnostics.Stopwatch.StartNew();
         // Static, so it is shared between instances and reset whenever a Final starts.
         milliseconds = 0;
-    }
-
-    private static void OnTimedEvent(object o, ElapsedEventArgs e)
-    {
-        milliseconds++;
     }
 
     private async void OnTriggerEnter2D(Collider2D collision)
@@ -40,6 +32,7 @@ public class Final : MonoBehaviour
         if (collision.gameObject.CompareTag("Player"))
         {
             cronometro.Stop();
+            milliseconds = cronometro.ElapsedMilliseconds;
             CrossFade.SetBool("fadeOut", true);
             await Task.Delay(1000);
             LoadLeaderboard();
