@@ -56,7 +56,7 @@ public static class UnityPython
                             {
                                 // Nested ones are left out: their namespace is their declaring type's, and
                                 // reading it can need the assembly that failed to load.
-                                return e.Types.Where(type => type != null && !type.Attributes.HasFlag(TypeAttributes.NestedPublic)
+                                return e.Types.Where(type => type != null
                                                              && (type.Attributes & TypeAttributes.VisibilityMask) <= TypeAttributes.Public).ToArray();
                             }
                         })

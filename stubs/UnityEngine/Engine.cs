@@ -271,13 +271,14 @@ namespace UnityEngine.SceneManagement
     {
         public static Scene GetActiveScene() => new Scene { buildIndex = Engine.activeScene };
 
-        public static void LoadScene(string sceneName) => LoadScene(Engine.Scenes.FindIndex(s => s.name == sceneName));
+        public static void LoadScene(string sceneName) => Load(Engine.Scenes.FindIndex(s => s.name == sceneName), sceneName);
+        public static void LoadScene(int sceneBuildIndex) => Load(sceneBuildIndex, sceneBuildIndex.ToString());
 
-        public static void LoadScene(int sceneBuildIndex)
+        private static void Load(int sceneBuildIndex, string scene)
         {
             if (sceneBuildIndex < 0 || sceneBuildIndex >= Engine.Scenes.Count)
             {
-                Debug.LogError($"Scene {sceneBuildIndex} is not in the build");
+                Debug.LogError($"Scene {scene} is not in the build");
                 return;
             }
             Engine.sceneToLoad = sceneBuildIndex;

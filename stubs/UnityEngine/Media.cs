@@ -1,7 +1,6 @@
 // Stand-in for what Unity shows and plays (Animator, AudioSource, Camera, TextMeshProUGUI) and for
 // UnityWebRequest: what a player would see or hear prints one line when it happens, and the web
 // request is a real HTTP GET.
-using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Http;
