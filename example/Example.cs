@@ -104,7 +104,7 @@ public static class Example
                     break;
                 case "show":
                     var obj = Find(words[1]);
-                    Console.WriteLine($"{obj.name}: position {obj.transform.position}, velocity {obj.GetComponent<Rigidbody2D>()?.velocity}, " +
+                    Console.WriteLine($"{obj.name}: position {obj.transform.position}, velocity {obj.GetComponent<Rigidbody2D>()?.velocity.ToString() ?? "none"}, " +
                                       $"scale {obj.transform.localScale}, active {obj.activeSelf}");
                     break;
                 case "python":

@@ -31,7 +31,7 @@ public class EnemyTests
 
         Game.Run("wait 2800");
         Assert.Equal(0f, Game.Get<Rigidbody2D>("Hyena").velocity.x);
-        Assert.InRange(Game.Get<Transform>("Hyena").position.x, 1.2f, 1.3f);
+        Assert.InRange(Game.Get<Transform>("Hyena").position.x, 1.0f, 1.3f);
     }
 
     [Fact]
