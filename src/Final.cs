@@ -82,7 +82,7 @@ public class Final : MonoBehaviour
     private IEnumerator PushToServer2(string url)
     {
         // Crear una solicitud web GET
-        UnityWebRequest www = UnityWebRequest.Get(url);
+        using UnityWebRequest www = UnityWebRequest.Get(url);
 
         // Esperar a que se complete la solicitud
         yield return www.SendWebRequest();

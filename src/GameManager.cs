@@ -53,10 +53,13 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Lives start at 3. At 0 the player dies and level 0 is reloaded after three seconds.
+    /// Lives start at 3. At 0 the player dies and level 0 is reloaded after three seconds; later
+    /// hits change nothing.
     /// </summary>
     public async void PerderVida()
     {
+        if (vidas <= 0) return;
+
         vidas--;
         // Hides the icon at the new count, so vidas must stay between 0 and 2 here.
         hud.DesactivarVida(vidas);
@@ -76,7 +79,7 @@ public class GameManager : MonoBehaviour
             SceneManager.LoadScene(0); // Recargar nivel
         }
 
-        // Plays even on death. More hits during the reload delay push vidas below zero.
+        // Plays even on death.
         AudioManager.Instance.ReproducirSonido(ClipPerderVida);
     }
 

@@ -65,8 +65,7 @@ public class Vulture : MonoBehaviour
     }
 
     /// <summary>
-    /// Recursive async loop. It keeps going after the object is destroyed, so Instantiate then gets
-    /// a destroyed position.
+    /// Recursive async loop; it ends once the vulture is destroyed.
     /// </summary>
     public async void TirarBomba()
     {
@@ -95,6 +94,8 @@ public class Vulture : MonoBehaviour
         System.Random random = new System.Random();
 
         await Task.Delay(random.Next(minIntervalBomb, maxIntervalBomb));
+
+        if (this == null) return;
 
         TirarBomba();
     }

@@ -81,7 +81,7 @@ namespace UnityEngine.Networking
     }
 
     // Goes through HttpClient, so the standard proxy setting (http_proxy) applies.
-    public class UnityWebRequest
+    public class UnityWebRequest : System.IDisposable
     {
         public enum Result
         {
@@ -96,6 +96,11 @@ namespace UnityEngine.Networking
 
         public static UnityWebRequest Get(string url) => new UnityWebRequest { url = url };
         public static string EscapeURL(string s) => WebUtility.UrlEncode(s);
+
+        // Holds nothing native here: each request's HttpClient is released when it ends.
+        public void Dispose()
+        {
+        }
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
