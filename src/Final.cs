@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using System.Timers;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Networking;
