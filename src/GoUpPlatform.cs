@@ -6,11 +6,11 @@ using UnityEngine;
 public class GoUpPlatform : MonoBehaviour
 {
     public float ForceUp;
-    private Rigidbody2D playerRD;
+    private Rigidbody2D playerRB;
     // Start is called before the first frame update
     void Start()
     {
-        playerRD = GameObject.FindGameObjectWithTag("Player").GetComponent<Rigidbody2D>();
+        playerRB = GameObject.FindGameObjectWithTag("Player").GetComponent<Rigidbody2D>();
     }
 
     private void OnTriggerEnter2D(Collider2D collision)
@@ -18,8 +18,8 @@ public class GoUpPlatform : MonoBehaviour
         if (collision.gameObject.CompareTag("Player"))
         {
             // Zeroing vertical speed makes the jump height the same whether falling or rising.
-            playerRD.velocity = new Vector2(playerRD.velocity.x, 0); // Por si estás cayento
-            playerRD.AddForce(Vector2.up * ForceUp, ForceMode2D.Impulse);
+            playerRB.velocity = new Vector2(playerRB.velocity.x, 0); // Por si estás cayento
+            playerRB.AddForce(Vector2.up * ForceUp, ForceMode2D.Impulse);
         }
     }
 }
