@@ -4,7 +4,7 @@ using UnityEngine;
 public class AchievementPanelManager : MonoBehaviour
 {
     /// <summary>
-    /// Never assigned in the code shown, so it stays null.
+    /// Never assigned, so it stays null.
     /// </summary>
     public static AchievementPanelManager Instance { get; private set; }
 
